@@ -24,7 +24,7 @@ namespace UnityEngine
 
     public class Camera : Component
     {
-        public static Camera main => Object.FindObjectOfType< Camera >();
+        public static Camera main => FindObjectOfType< Camera >();
     }
 
     public class Animator : Component
