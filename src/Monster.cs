@@ -40,8 +40,8 @@ public class Monster : MonoBehaviour
     }
 
     /// <summary>
-    /// The head switches to its raised idle frame only from plain idle, so pat and smash frames are
-    /// never overwritten.
+    /// The head switches between its plain and raised idle frames with the hand, and only from those,
+    /// so pat and smash frames are never overwritten.
     /// </summary>
     void Update()
     {
@@ -53,9 +53,9 @@ public class Monster : MonoBehaviour
         }
 
         // set the head sprite based on the movement of the move hand rather than having active scripting
-        if( m_monsterMoveHand != null && m_monsterMoveHand.GetIsLifted() && m_head.sprite == m_headSpriteIdle )
+        if( m_monsterMoveHand != null && ( m_head.sprite == m_headSpriteIdle || m_head.sprite == m_headSpriteIdleUp ) )
         {
-            m_head.sprite = m_headSpriteIdleUp;
+            m_head.sprite = m_monsterMoveHand.GetIsLifted() ? m_headSpriteIdleUp : m_headSpriteIdle;
         }
     }
 

@@ -181,7 +181,7 @@ public class MonsterMoveHand : MonoBehaviour
             }
             m_LastHandCollision = HandCollision.Normal;
         }
-        else if( m_TargetPosition <= 50 && Mathf.Abs( m_TargetVelocity ) <= m_FastVelocity && Mathf.Abs( m_TargetVelocity ) > m_NormalVelocity )
+        else if( initialPosition > 50 && m_TargetPosition <= 50 && Mathf.Abs( m_TargetVelocity ) <= m_FastVelocity && Mathf.Abs( m_TargetVelocity ) > m_NormalVelocity )
         {
             m_LastHandCollision = HandCollision.Normal;
         }

@@ -23,11 +23,11 @@ public class Parallax : MonoBehaviour
   {
     // Any move made to the transform by other code since the last frame is folded into the offset,
     // so it persists.
-    m_offsetPos += m_cachedPos - (Vector2)m_transform.position;
+    m_offsetPos += (Vector2)m_transform.position - m_cachedPos;
 
     // The object follows the camera's move from its start, scaled by m_parralaxMultiplier. At 0 it
     // stays put, and at 1 it moves with the camera.
-    m_cachedPos = m_offsetPos + (((Vector2)Camera.main.transform.position - m_originalCameraPos) - m_offsetPos) * m_parralaxMultiplier;
+    m_cachedPos = m_offsetPos + ((Vector2)Camera.main.transform.position - m_originalCameraPos) * m_parralaxMultiplier;
     
     m_transform.position = m_cachedPos.WithZ( m_transform.position.z );
     }

@@ -51,6 +51,19 @@ public class GameTests
         Assert.DoesNotContain( "Title:", Screen );
         Assert.Contains( "Score: 0", Screen );
         Assert.Matches( @"Animal: \w+_idle", Screen );
+        Assert.Contains( "Head: head_up", Screen );
+
+        // Short taps lower the hand slowly past both heights; pushing on from there crosses none.
+        for( int tap = 0; tap < 9; tap++ )
+        {
+            Scenes.Play( 0.03f, KeyCode.DownArrow );
+            Scenes.Play( 0.5f );
+        }
+        Assert.Contains( "Head: head_idle", Screen );
+
+        Scenes.Play( 0.5f, KeyCode.DownArrow );
+        Scenes.Play( 0.3f );
+        Assert.Contains( "Score: 0", Screen );
     }
 
     [Fact]
@@ -165,6 +178,14 @@ public class GameTests
 
         Assert.Contains( "Hills: hills at (25, 10)", Screen );
         Assert.Contains( "Trees: trees at (50, 20)", Screen );
+
+        GameObject sign = new GameObject( "Sign" );
+        sign.transform.position = new Vector3( 10, 20, 0 );
+        Host.Set( sign.AddComponent< Parallax >(), "m_parralaxMultiplier", 1 );
+        Scenes.Play( 0.1f );
+        Camera.main.transform.position = new Vector3( 130, 50, 0 );
+        Scenes.Play( 0.1f );
+        Assert.Equal( new Vector2( 40, 30 ), (Vector2)sign.transform.position );
     }
 
     [Fact]
