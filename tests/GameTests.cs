@@ -53,7 +53,7 @@ public class GameTests
         Assert.Matches( @"Animal: \w+_idle", Screen );
         Assert.Contains( "Head: head_up", Screen );
 
-        // Short taps lower the hand slowly past both heights; pushing on from there crosses none.
+        // Short taps lower the hand slowly past 100; the push from there crosses 50 too slowly to pat.
         for( int tap = 0; tap < 9; tap++ )
         {
             Scenes.Play( 0.03f, KeyCode.DownArrow );
