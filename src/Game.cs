@@ -240,8 +240,8 @@ public class Game : Singleton< Game >
       m_cueFrankieHappy.Play();
 
         // spawn UI
-        GameObject textPat = Instantiate( m_prefabTextPat, m_patTextSpawnPos, Quaternion.Euler( 0.0f, 0.0f, m_patTextSpawnAngle.GetRandom() ) ) as GameObject;
-        GameObject textPatPoints = Instantiate( m_prefabTextPatPoints, m_patPointsTextSpawnPos, Quaternion.Euler( 0.0f, 0.0f, m_patTextSpawnAngle.GetRandom() ) ) as GameObject;
+        Instantiate( m_prefabTextPat, m_patTextSpawnPos, Quaternion.Euler( 0.0f, 0.0f, m_patTextSpawnAngle.GetRandom() ) );
+        Instantiate( m_prefabTextPatPoints, m_patPointsTextSpawnPos, Quaternion.Euler( 0.0f, 0.0f, m_patTextSpawnAngle.GetRandom() ) );
 
         // wait a small amount of time
         yield return new WaitForSeconds(0.05f);
@@ -255,9 +255,9 @@ public class Game : Singleton< Game >
         yield return new WaitForSeconds(0.25f);
       
         // spawn polaroid
-        Polaroid polaroid = Instantiate( m_prefabPolaroid, new Vector2( Random.Range( m_polaroidSpawnPos.xMin, m_polaroidSpawnPos.xMax ),
-                                                                        Random.Range( m_polaroidSpawnPos.yMin, m_polaroidSpawnPos.yMax ) ),
-                                                            Quaternion.Euler( 0.0f, 0.0f, m_polaroidSpawnAngle.GetRandom() ) ) as Polaroid;
+        Instantiate( m_prefabPolaroid, new Vector2( Random.Range( m_polaroidSpawnPos.xMin, m_polaroidSpawnPos.xMax ),
+                                                    Random.Range( m_polaroidSpawnPos.yMin, m_polaroidSpawnPos.yMax ) ),
+                                        Quaternion.Euler( 0.0f, 0.0f, m_polaroidSpawnAngle.GetRandom() ) );
     }
 
     /// <summary>
@@ -290,8 +290,8 @@ public class Game : Singleton< Game >
         SetState( eState.Action );
 
         // spawn UI
-        GameObject textPat = Instantiate( m_prefabTextSmash, m_smashTextSpawnPos, Quaternion.Euler( 0.0f, 0.0f, m_patTextSpawnAngle.GetRandom() ) ) as GameObject;             
-        GameObject textPatPoints = Instantiate( m_prefabTextSmashPoints, m_smashPointsTextSpawnPos, Quaternion.Euler( 0.0f, 0.0f, m_patTextSpawnAngle.GetRandom() ) ) as GameObject;
+        Instantiate( m_prefabTextSmash, m_smashTextSpawnPos, Quaternion.Euler( 0.0f, 0.0f, m_patTextSpawnAngle.GetRandom() ) );
+        Instantiate( m_prefabTextSmashPoints, m_smashPointsTextSpawnPos, Quaternion.Euler( 0.0f, 0.0f, m_patTextSpawnAngle.GetRandom() ) );
        
         yield break;
     }
