@@ -191,8 +191,8 @@ public class MonsterMoveHand : MonoBehaviour
 
         // This is the hand's offset from the target, which the spring pulls toward zero. Damping
         // is per frame here too.
-        float handVelocity = m_HandPosition - m_TargetPosition;
-        m_HandVelocity = m_SpringDamping * m_HandVelocity - m_SpringStrength * handVelocity;
+        float handOffset = m_HandPosition - m_TargetPosition;
+        m_HandVelocity = m_SpringDamping * m_HandVelocity - m_SpringStrength * handOffset;
         m_HandPosition += m_HandVelocity * Time.deltaTime;
         // Unlike the charge hand, the position is in world units above the starting y.
         transform.position = new Vector2( transform.position.x, m_InitialPosition + m_HandPosition );
